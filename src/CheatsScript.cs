@@ -18,7 +18,7 @@ public class CheatsScript : MonoBehaviour
 	public void AddMoney(int amount)
 	{
 		// A missing score key counts as zero.
-		PlayerPrefs.SetInt("Scores", amount + PlayerPrefs.GetInt("Scores", 0));
+		PlayerPrefs.SetInt("scores", amount + PlayerPrefs.GetInt("scores", 0));
 		PlayerPrefs.Save();
 	}
 }

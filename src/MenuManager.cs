@@ -155,15 +155,15 @@ public class MenuManager : MonoBehaviour {
 	{
 		bool enabled;
 		// Stored 0 means sound off, so pressing enables it and stores 1.
-		if (PlayerPrefs.GetInt("pause") == 0) 
+		if (PlayerPrefs.GetInt("sound") == 0) 
 		{
-			PlayerPrefs.SetInt("pause", 1);
+			PlayerPrefs.SetInt("sound", 1);
 			enabled = true;
 			imageSoundButton.sprite = soundEnabled;
 		}
 		else 
 		{
-			PlayerPrefs.SetInt("pause", 0);
+			PlayerPrefs.SetInt("sound", 0);
 			enabled = false;
 			imageSoundButton.sprite = soundDisabled;
 		}
