@@ -115,6 +115,13 @@ public static class Program
 		return traffic;
 	}
 
+	public static Civilian Passenger(Vector3 position)
+	{
+		var civilian = new GameObject("Passenger", typeof(Animator), typeof(BoxCollider), typeof(Rigidbody), typeof(Civilian)).GetComponent<Civilian>();
+		civilian.transform.position = position;
+		return civilian;
+	}
+
 	public static Shipment Cargo(Vector3 position)
 	{
 		var cargo = new GameObject("Cargo", typeof(BoxCollider), typeof(Rigidbody), typeof(ParticleSystem), typeof(Shipment)).GetComponent<Shipment>();
@@ -186,8 +193,7 @@ public static class Program
 			waypoints.GetChild(i).GetComponent<Waypoint>().neighbours = new[] { waypoints.GetChild((i + 1) % 4).GetComponent<Waypoint>() };
 		Traffic(waypoints, 3);
 
-		var civilian = new GameObject("Passenger", typeof(Animator), typeof(BoxCollider), typeof(Rigidbody), typeof(Civilian)).GetComponent<Civilian>();
-		civilian.transform.position = new Vector3(4, 0, 4);
+		Civilian civilian = Passenger(new Vector3(4, 0, 4));
 		Shipment cargo = Cargo(new Vector3(-4, 0, 4));
 		var enemy = new GameObject("Enemy");
 		enemy.tag = "Enemy";

@@ -6,10 +6,9 @@ public class RideTests : SceneTest
 {
 	int picked;
 
-	Civilian Passenger()
+	Civilian WaitingPassenger()
 	{
-		var civilian = new GameObject("Passenger", typeof(Animator), typeof(BoxCollider), typeof(Rigidbody), typeof(Civilian)).GetComponent<Civilian>();
-		civilian.transform.position = new Vector3(6, 0, 0);
+		Civilian civilian = Passenger(new Vector3(6, 0, 0));
 		civilian.RegisterPickedUpCallback(() => picked++);
 		Host.Frame();
 		return civilian;
@@ -19,7 +18,7 @@ public class RideTests : SceneTest
 	public void APassengerWalksToTheTaxiRidesHiddenAndGetsOutBesideIt()
 	{
 		Car car = PlayerCar();
-		Civilian civilian = Passenger();
+		Civilian civilian = WaitingPassenger();
 		civilian.Sit(car.transform.position);
 		Host.Frame(50);
 		Near(new Vector3(3, 0, 0), civilian.transform.position);
@@ -39,7 +38,7 @@ public class RideTests : SceneTest
 	public void AnotherCarsTouchLeavesThePassengerWhoBoardsAfterFiveSeconds()
 	{
 		PlayerCar();
-		Civilian civilian = Passenger();
+		Civilian civilian = WaitingPassenger();
 		civilian.Sit(Vector3.zero);
 		Host.Trigger(civilian.gameObject, new GameObject("Civilian Car", typeof(BoxCollider)).GetComponent<BoxCollider>());
 		Host.Frame(240);

@@ -150,15 +150,14 @@ namespace UnityEngine
 						DestroyNow(due.obj);
 				}
 				List<Behaviour> behaviours = Active().SelectMany(g => g.components.OfType<Behaviour>()).Where(Live).ToList();
-				foreach (string method in new[] { "Start", "FixedUpdate", "Update" })
+				foreach (Behaviour b in behaviours.Where(b => Live(b) && !b.started))
+				{
+					b.started = true;
+					Send(b, "Start");
+				}
+				foreach (string method in new[] { "FixedUpdate", "Update" })
 					foreach (Behaviour b in behaviours.Where(Live))
-						if (method != "Start")
-							Send(b, method);
-						else if (!b.started)
-						{
-							b.started = true;
-							Send(b, method);
-						}
+						Send(b, method);
 			}
 		}
 
@@ -172,10 +171,10 @@ namespace UnityEngine
 		/// <summary>Sets a serialized field, as the inspector does.</summary>
 		public static void Set(Object target, string field, object value)
 		{
-			Type type = target.GetType();
-			while (type.GetField(field, Members | BindingFlags.DeclaredOnly) == null)
-				type = type.BaseType;
-			type.GetField(field, Members | BindingFlags.DeclaredOnly).SetValue(target, value);
+			FieldInfo info = null;
+			for (Type type = target.GetType(); info == null; type = type.BaseType)
+				info = type.GetField(field, Members | BindingFlags.DeclaredOnly);
+			info.SetValue(target, value);
 		}
 
 		/// <summary>Takes a root object out of the scene, so that it is an asset that Instantiate copies.</summary>
