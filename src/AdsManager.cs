@@ -33,12 +33,14 @@ public class AdsManager : MonoBehaviour
 	// Ищем "свободного" агента (который в данный момент не занят)
 	AdsGladiator GetAgent()
 	{
-		return army.First(agent => agent.delayTimer < 0);
+		return army.FirstOrDefault(agent => agent.delayTimer < 0);
 	}
 
 	// Вызов показа рекламы с задержкой
 	public void ShowAds(float delay=0)
 	{
-		GetAgent().ExecuteAfter(delay);
+		AdsGladiator agent = GetAgent();
+		if (agent != null)
+			agent.ExecuteAfter(delay);
 	} 
 }

@@ -74,6 +74,7 @@ public class CivilianCar : MonoBehaviour
 		{
 			Debug.LogError("ERROR", gameObject);
 			Debug.Break();
+			return;
 		}
 
 		var direction=currentWaypoint.transform.position-transform.position;

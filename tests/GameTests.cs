@@ -104,6 +104,7 @@ public class GameTests : SceneTest
 		Time.timeScale = 0;
 		ads.ShowAds(1);
 		ads.ShowAds(0.5f);
+		ads.ShowAds(2);
 		AdsGladiator[] agents = ads.GetComponentsInChildren<AdsGladiator>();
 		Assert.Equal((1f, 0.5f), (agents[0].delayTimer, agents[1].delayTimer));
 		Assert.Contains("ad would show", Log(() => Host.Frame(30)));

@@ -108,7 +108,10 @@ public class TrafficTests : SceneTest
 	public void ADeadEndWaypointDestroysTheCar()
 	{
 		CivilianCar car = Driving(new Vector3(0, 0, 100));
+		Waypoint waypoint = car.currentWaypoint;
+		car.currentWaypoint = null;
 		Host.Frame();
+		car.currentWaypoint = waypoint;
 		Host.Trigger(car.gameObject, car.currentWaypoint.GetComponent<Collider>());
 		Host.Frame();
 		Assert.True(car == null);
