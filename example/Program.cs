@@ -98,10 +98,11 @@ public static class Program
 	{
 		var prefab = new GameObject("Civilian Car", typeof(Rigidbody), typeof(CivilianCar));
 		Make("Body", prefab.transform, typeof(BoxCollider)).GetComponent<BoxCollider>().size = new Vector3(2, 1.5f, 4);
+		var logic = prefab.GetComponent<CivilianCar>();
 		foreach (string wheel in new[] { "FL", "FR", "RL", "RR" })
 		{
-			Host.Set(prefab.GetComponent<CivilianCar>(), wheel + "_Wheel", Make(wheel + " Mesh", prefab.transform).transform);
-			Host.Set(prefab.GetComponent<CivilianCar>(), wheel + "_WheelCollider", Make(wheel + " Collider", prefab.transform, typeof(WheelCollider)).GetComponent<WheelCollider>());
+			Host.Set(logic, wheel + "_Wheel", Make(wheel + " Mesh", prefab.transform).transform);
+			Host.Set(logic, wheel + "_WheelCollider", Make(wheel + " Collider", prefab.transform, typeof(WheelCollider)).GetComponent<WheelCollider>());
 		}
 		return Host.Prefab(prefab);
 	}
