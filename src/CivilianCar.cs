@@ -83,32 +83,32 @@ public class CivilianCar : MonoBehaviour
 
 		Steer(angle);
 
-        float x = maxSpeed;
+        float targetSpeed = maxSpeed;
         // если в зоне блока - снижаем скорость
         if (inBrakeZone)
         {
-            x *= 0.25F;
+            targetSpeed *= 0.25F;
         }
 
         // если впереди препятствие
         if (inDangerous)
         {
-            x *= 0.5f;
+            targetSpeed *= 0.5f;
         }
 
         // если впереди препятствие в зоне стопа
         if (inStopRange)
         {
-            x = 0;
+            targetSpeed = 0;
         }
 
         var speed = rb.velocity.magnitude;
-        if (speed < x)
+        if (speed < targetSpeed)
         {
             Accelerate(motor);
             Brake(0);
         }
-		else if(speed>x*1.2f)
+		else if(speed>targetSpeed*1.2f)
         {
             Accelerate(0);
             Brake(brake);
